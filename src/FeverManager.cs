@@ -123,7 +123,12 @@ public class FeverManager : MonoBehaviour
         if (counter >= feverMode)
         {
             DJAnim.SetDJDiscoDance();
-            DiscoMiscMaterial();
+            // Only the hit that starts the fever saves the materials, so a miss brings back
+            // those from before the fever.
+            if (counter == feverMode)
+            {
+                DiscoMiscMaterial();
+            }
             // Makes Update alternate the tiles on every on beat.
             isDiscoTiles = true;
             musicSynchronizer.SetMusicLevel(MusicSynchronizer.MusicLevel.Strong);

@@ -47,5 +47,9 @@ public class LineManager : MonoBehaviour
 
         lastSavedX = newPosX;
         lastSavedZ = newPosZ;
+
+        // Each end point is recorded in turn, so the last three are the triangle's corners.
+        tricoor[curIndex] = new Vector3(newPosX, 0.25f, newPosZ);
+        curIndex = (curIndex + 1) % tricoor.Length;
     }
 } //class LineManager
