@@ -40,10 +40,14 @@ public static class Program
             }
             Engine.Step(FrameTime);
             time += FrameTime;
-            if (clicked || time >= nextReport)
+            bool second = time >= nextReport;
+            if (clicked || second)
             {
                 Report(scene, time);
-                nextReport += time >= nextReport ? 1.0f : 0.0f;
+            }
+            if (second)
+            {
+                nextReport += 1.0f;
             }
         }
     }

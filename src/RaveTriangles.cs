@@ -8,7 +8,6 @@ using UnityEngine;
 public class RaveTriangles : MonoBehaviour
 {
     public Material zoneMaterial;
-    public float zoneHeight = 1.0f;
 
     List<GameObject> storage = new List<GameObject>();
 
@@ -43,12 +42,13 @@ public class RaveTriangles : MonoBehaviour
         // The last three transmission lines end on the three speakers.
         Vector3[] corners = GetComponent<InputController>().lm.getTriCoor();
 
-        // A prism standing on the triangle, so RaveTime can make it a convex trigger.
+        // A prism one unit high standing on the triangle, so RaveTime can make it a convex
+        // trigger.
         Vector3[] vertices = new Vector3[6];
         for (int i = 0; i < 3; ++i)
         {
             vertices[i] = new Vector3(corners[i].x, 0.0f, corners[i].z);
-            vertices[i + 3] = new Vector3(corners[i].x, zoneHeight, corners[i].z);
+            vertices[i + 3] = new Vector3(corners[i].x, 1.0f, corners[i].z);
         }
         Mesh mesh = new Mesh();
         mesh.vertices = vertices;
