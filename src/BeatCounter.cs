@@ -10,7 +10,8 @@ public class BeatCounter : MonoBehaviour
     public BeatType beatType = BeatType.OnBeat;
 
     MusicSynchronizer musicSynchronizer;
-    double nextBeatTime;
+    // On the audio clock. InputController reads it to take clicks just before the beat.
+    public double nextBeatTime;
     bool isCounting = false;
 
     void Awake()

@@ -57,7 +57,8 @@ public class EnemySpawner : MonoBehaviour
     {
         numberOfEnemyToSpawn = number;
 
-        isSpawning = true;
+        // A count of zero leaves spawning off.
+        isSpawning = number > 0;
 
         timeToNextSpawn = Random.Range(spawnDelayMinTime, spawnDelayMaxTime);
     }

@@ -53,9 +53,10 @@ public class InputController : MonoBehaviour
                 // Only objects tagged STEREO count; any other hit is ignored.
                 if (hit.collider.gameObject.tag == "STEREO")
                 {
-                    // A click counts on an on-beat frame or while afterBeatTimer has time left. It
-                    // is refilled on on-beat frames without a click, 0.125 s by default.
-                    if ((observer.beatMask & BeatType.OnBeat) == BeatType.OnBeat || afterBeatTimer > 0 || (beforeBeatTimer > 0 && (observer.beatMask & BeatType.OnBeat) == BeatType.OnBeat))
+                    // A click counts on an on-beat frame, while afterBeatTimer has time left or when
+                    // the next on beat is less than resetTimer away. afterBeatTimer is refilled on
+                    // on-beat frames without a click, 0.125 s by default.
+                    if ((observer.beatMask & BeatType.OnBeat) == BeatType.OnBeat || afterBeatTimer > 0 || MusicSynchronizer.instance.GetComponent<BeatCounter>().nextBeatTime - AudioSettings.dspTime < resetTimer)
                     { //IF its on beat or one beat window before or after.
                         
                         //If the user click on a game object before, look if a triangle is to be formed when we click on something new

@@ -53,11 +53,12 @@ public class RaveTime : MonoBehaviour {
             }
             else
             {
-                // Fade-out starts from about full alpha: with defaults, 3.25 / (4 - 0.75) = 1.
+                // Fade-out starts from about the peak: with defaults, 3.25 / (4 - 0.75) = 1.
                 newOpacity = (raveCurrentTimer) / (raveStartTimer - fadeInStartTimer);
             }
 
-            mr.material.color = new Vector4(mr.material.color.r, mr.material.color.g, mr.material.color.b, newOpacity);
+            // opacity caps the alpha, so the zone peaks at 0.8 by default.
+            mr.material.color = new Vector4(mr.material.color.r, mr.material.color.g, mr.material.color.b, newOpacity * opacity);
 
             if (raveCurrentTimer <= 0)
             {

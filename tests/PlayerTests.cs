@@ -33,6 +33,12 @@ public class PlayerTests : SceneTest
         Assert.Equal(2, Lines().Length);
         Assert.Empty(Object.FindObjectsOfType<RaveTime>());
         Assert.True(scene.raveTriangles.isGameObjectSelectedBefore(first));
+
+        // Past the after-beat window, but just before the next on beat.
+        StepToOnBeat(scene.input.GetComponent<BeatObserver>());
+        Run(0.4f);
+        Click(scene.speakers[2]);
+        Assert.True(scene.raveTriangles.isGameObjectSelectedBefore(scene.speakers[2]));
         Assert.False(scene.sounds.fail.isPlaying);
     }
 
@@ -79,11 +85,11 @@ public class PlayerTests : SceneTest
         RaveTime zone = Assert.Single(Object.FindObjectsOfType<RaveTime>());
         Material material = zone.GetComponent<MeshRenderer>().material;
         Run(zone.fadeInStartTimer / 2);
-        Assert.Equal(0.5f, material.color.a, 0.05f);
+        Assert.Equal(0.5f * zone.opacity, material.color.a, 0.05f);
         Run(zone.fadeInStartTimer / 2);
-        Assert.Equal(1.0f, material.color.a, 0.05f);
+        Assert.Equal(zone.opacity, material.color.a, 0.05f);
         Run((zone.raveStartTimer - zone.fadeInStartTimer) / 2);
-        Assert.Equal(0.5f, material.color.a, 0.05f);
+        Assert.Equal(0.5f * zone.opacity, material.color.a, 0.05f);
         Assert.True(inside.GetComponent<Animator>().GetBool("toDance"));
         Run((zone.raveStartTimer - zone.fadeInStartTimer) / 2 + 0.1f);
         Assert.Empty(Object.FindObjectsOfType<RaveTime>());
