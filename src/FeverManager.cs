@@ -114,7 +114,7 @@ public class FeverManager : MonoBehaviour
     }
     bool isDiscoTiles = false;
 
-    public void CalllHit()
+    public void CallHit()
     {
         MiscSounds.instance.PlayPrismComplete();
         ++counter;

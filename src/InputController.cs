@@ -70,7 +70,7 @@ public class InputController : MonoBehaviour
                                 raveTri.addTriangles(); 
                                 selectedGameObject.ResetTrailEffect();
 
-                                fever.CalllHit();
+                                fever.CallHit();
                             }
                         }
                         else //We have not clicked on a particular game object before, add it into the selectedGameObject list.
