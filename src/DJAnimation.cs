@@ -12,7 +12,7 @@ public class DJAnimation : MonoBehaviour
 		this.anim.SetInteger("ComboNum", 1);
 	}
 
-	public void SetDJWMediumDance()
+	public void SetDJMediumDance()
 	{
 		this.anim.SetInteger("ComboNum", 2);
 	}

@@ -135,7 +135,7 @@ public class FeverManager : MonoBehaviour
         }
         else if (counter >= rollMode)
         {
-            DJAnim.SetDJWMediumDance();
+            DJAnim.SetDJMediumDance();
             musicSynchronizer.SetMusicLevel(MusicSynchronizer.MusicLevel.Intermediate);
             RevertMiscMaterial();
             ChangeToOnARollTiles();
